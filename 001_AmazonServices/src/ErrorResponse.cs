@@ -47,9 +47,10 @@ namespace Amazon.Services {
 
         void IXmlSerializable.ReadXml(XmlReader reader) {
             // Positions the reader on the error element whether it is called on that element or on
-            // an enclosing one such as a response wrapper; the name match ignores case.
+            // an enclosing one such as a response wrapper; on that element the name match ignores
+            // case, and the services name it "Error".
             if (!reader.Name.Equals("error", StringComparison.OrdinalIgnoreCase))
-                reader.ReadToFollowing("error");
+                reader.ReadToFollowing("Error");
             reader.ReadStartElement();
             // Reads children until the closing error tag. Each case must consume its whole
             // element, or the loop would spin on the same node.

@@ -287,8 +287,9 @@ namespace Amazon.Services.S3.Controls
             // The root directory and everything under it are deleted before the drive itself.
             drive.RootDirectory.Delete(true);
             drive.Delete();
-            this.SelectedNode.Parent.Nodes.Clear();
-            this.UpdateNode(this.SelectedNode);
+            TreeNode parent = this.SelectedNode.Parent;
+            parent.Nodes.Clear();
+            this.UpdateNode(parent);
         }
 
         private void mnuAddDirectory_Click(object sender, EventArgs e)
@@ -321,8 +322,9 @@ namespace Amazon.Services.S3.Controls
                 return;
             DirectoryInfo dir = this.SelectedNode.Tag as DirectoryInfo;
             dir.Delete(true);
-            this.SelectedNode.Parent.Nodes.Clear();
-            this.UpdateNode(this.SelectedNode);
+            TreeNode parent = this.SelectedNode.Parent;
+            parent.Nodes.Clear();
+            this.UpdateNode(parent);
         }
 
         private void mnuAddSubDirectory_Click(object sender, EventArgs e)

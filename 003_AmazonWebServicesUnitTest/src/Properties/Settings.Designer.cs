@@ -33,5 +33,32 @@ namespace Amazon.WebServices.UnitTest.Properties {
                 this["SecretAccessID"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5010")]
+        public string S3ServiceUrl {
+            get {
+                return ((string)(this["S3ServiceUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5010")]
+        public string SimpleDBServiceUrl {
+            get {
+                return ((string)(this["SimpleDBServiceUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5011")]
+        public string EC2ServiceUrl {
+            get {
+                return ((string)(this["EC2ServiceUrl"]));
+            }
+        }
     }
 }
