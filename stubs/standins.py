@@ -1,11 +1,13 @@
 """Stand-ins for the web services that the library calls, served on loopback for the tests and
 the S3 Explorer sample; moto does their work.
 
-- S3 and SimpleDB: moto's server on one port (first argument, default 5010).
+- S3 and SimpleDB: moto's server on one port (first argument, default 5010). S3 lists ten keys
+  a page (the service lists up to 1000), so that a few keys take several pages.
 - EC2: a plain stand-in on its own port (second argument, default 5011), moto's EC2 backend
   alone. Its instances run on this machine: their public DNS name is this machine's host name,
   and it starts with one running instance, this machine.
 """
+import os
 import socket
 import sys
 
@@ -27,6 +29,7 @@ def infer_s3_first(dispatcher, environ, path):
 
 
 DomainDispatcherApplication.infer_service_region_host = infer_s3_first
+os.environ["MOTO_S3_DEFAULT_MAX_KEYS"] = "10"
 
 if __name__ == "__main__":
     s3_port = int(sys.argv[1]) if len(sys.argv) > 1 else 5010

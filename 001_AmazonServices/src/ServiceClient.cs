@@ -39,7 +39,7 @@ namespace Amazon.Services
           if (response == null)
             throw;
           HttpStatusCode status = response.StatusCode;
-          string body = ReadBody(response);
+          string body = new Response(status, ReadBody(response)).Body;
           response.Close();
           if ((int)status >= 500 && retries < configuration.MaxErrorRetry)
             continue;
@@ -48,9 +48,12 @@ namespace Amazon.Services
       }
     }
 
-    private static string ReadBody(HttpWebResponse response) {
-      using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-        return reader.ReadToEnd();
+    private static byte[] ReadBody(HttpWebResponse response) {
+      using (Stream stream = response.GetResponseStream()) {
+        MemoryStream contents = new MemoryStream();
+        stream.CopyTo(contents);
+        return contents.ToArray();
+      }
     }
 
     /// <summary>

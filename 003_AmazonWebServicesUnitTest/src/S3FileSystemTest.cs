@@ -81,6 +81,40 @@ namespace Amazon.WebServices.UnitTest
             Assert.IsTrue(DriveInfo.Exists(this.account, Drive));
         }
 
+        [TestMethod]
+        public void BinaryFileReadsBackUnchanged()
+        {
+            byte[] data = new byte[] { 0, 128, 255, 192 };
+            S3.File.WriteAllBytes(this.account, Drive + ":\\a\\data.bin", data);
+            using (System.IO.Stream stream = S3.File.OpenRead(this.account, Drive + ":\\a\\data.bin"))
+                CollectionAssert.AreEqual(data, new System.IO.BinaryReader(stream).ReadBytes(16));
+        }
+
+        /// <summary>
+        /// 11 files take two pages of the stand-in's listing, which holds ten keys; the drive's
+        /// cleanup deletes them all.
+        /// </summary>
+        [TestMethod]
+        public void ListingsReadEveryPage()
+        {
+            S3.DirectoryInfo folder = new S3.DirectoryInfo(this.account, Drive + ":\\a").CreateSubdirectory("many");
+            for (int i = 0; i < 11; i++)
+                S3.File.WriteAllBytes(this.account, String.Format("{0}:\\a\\many\\{1}.txt", Drive, i), new byte[0]);
+            Assert.AreEqual(11, folder.GetFiles().Length);
+        }
+
+        /// <summary>
+        /// The "&amp;" of a folder's name stays in the listing's prefix, so only that folder goes.
+        /// </summary>
+        [TestMethod]
+        public void DeleteFolderNamedWithAmpersandKeepsTheOthers()
+        {
+            S3.Directory.CreateDirectory(this.account, Drive + ":\\a&b");
+            S3.Directory.Delete(this.account, Drive + ":\\a&b", true);
+            Assert.IsFalse(S3.Directory.Exists(this.account, Drive + ":\\a&b"));
+            Assert.IsTrue(S3.File.Exists(this.account, Drive + ":\\a\\f.txt"));
+        }
+
         /// <summary>
         /// The stand-in would answer these calls, so ArgumentException shows none was made.
         /// </summary>

@@ -63,6 +63,30 @@ namespace Amazon.WebServices.UnitTest
         }
 
         /// <summary>
+        /// x-amz- headers are signed in the order of their lower-case names, as the service
+        /// rebuilds them, and content-md5 is sent as well as signed.
+        /// </summary>
+        [TestMethod]
+        public void S3RequestSignsHeadersAsTheServiceReadsThem()
+        {
+            WebRequest mixed = S3.S3Configuration.Default.CreateRequest(this.account, S3Parameters("X-Amz-Meta-B"), null);
+            WebRequest lower = S3.S3Configuration.Default.CreateRequest(this.account, S3Parameters("x-amz-meta-b"), null);
+            Assert.AreEqual(lower.Headers["Authorization"], mixed.Headers["Authorization"]);
+            Assert.AreEqual("1B2M2Y8AsgTpgAmY7PhCfg==", mixed.Headers["Content-MD5"]);
+        }
+
+        private static IDictionary<string, string> S3Parameters(string header)
+        {
+            IDictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters.Add("bucket", "drive");
+            parameters.Add("date", "Mon, 14 Dec 2026 07:00:00 GMT");
+            parameters.Add("content-md5", "1B2M2Y8AsgTpgAmY7PhCfg==");
+            parameters.Add(header, "1");
+            parameters.Add("x-amz-meta-a", "2");
+            return parameters;
+        }
+
+        /// <summary>
         /// A server that always answers 503: with MaxErrorRetry 2 it is asked three times.
         /// </summary>
         [TestMethod]

@@ -410,6 +410,12 @@ namespace Amazon.Services.EC2 {
                     case ("keyname"):
                         this.KeyName = reader.ReadElementString();
                         break;
+                    case ("instancetype"):
+                        this.Type = reader.ReadElementString();
+                        break;
+                    case ("platform"):
+                        this.Platform = reader.ReadElementString();
+                        break;
                     default:
                         // Skips unhandled children with their whole subtree, such as nested sets.
                         reader.ReadOuterXml();

@@ -65,16 +65,25 @@ namespace Amazon.Services.S3
       // "docs/x". An empty path lists the whole bucket.
       if (!String.IsNullOrEmpty(path))
         parameters.Add("prefix", NormalizePath(path) + "/");
-      Response response = client.Invoke(parameters, null);
-      if (response.Status != HttpStatusCode.OK)
-        throw new IOException("Unable to delete directory");
-      XmlReaderSettings settings = new XmlReaderSettings();
-      settings.IgnoreComments = true;
-      settings.IgnoreWhitespace = true;
-      using (XmlReader reader = XmlReader.Create(new StringReader(response.Body), settings)) {
-        while (reader.ReadToFollowing("Key"))
-          paths.Add(reader.ReadElementString("Key"));
-      }
+      // The service lists a page of keys at a time, and IsTruncated, ahead of the keys, tells
+      // whether more follow; the next page starts after the last key read.
+      bool truncated;
+      do {
+        Response response = client.Invoke(parameters, null);
+        if (response.Status != HttpStatusCode.OK)
+          throw new IOException("Unable to delete directory");
+        XmlReaderSettings settings = new XmlReaderSettings();
+        settings.IgnoreComments = true;
+        settings.IgnoreWhitespace = true;
+        using (XmlReader reader = XmlReader.Create(new StringReader(response.Body), settings)) {
+          reader.ReadToFollowing("IsTruncated");
+          truncated = reader.ReadElementString("IsTruncated") == "true";
+          while (reader.ReadToFollowing("Key"))
+            paths.Add(reader.ReadElementString("Key"));
+        }
+        if (truncated)
+          parameters["marker"] = paths[paths.Count - 1];
+      } while (truncated);
       return paths.ToArray();
     }
 
@@ -107,6 +116,8 @@ namespace Amazon.Services.S3
       string[] paths = GetObjectPaths(client, bucket, NormalizePath(path));
       // Without recursion the listing may hold only this directory's own marker.
       if (!recursive) {
+        if (paths.Length == 0)
+          throw new DirectoryNotFoundException("The directory does not exist");
         if (paths.Length > 1 || !paths[0].Equals(
           String.Format("{0}/{1}", NormalizePath(path), MetadataFilename),
           StringComparison.OrdinalIgnoreCase))
@@ -118,7 +129,7 @@ namespace Amazon.Services.S3
         string rootMetadataPath = String.Empty;
         for (int i = 0; i < paths.Length; i++) {
           string _path = paths[i].Replace(MetadataFilename, String.Empty).TrimEnd('/');
-          if (_path.Equals(path, StringComparison.OrdinalIgnoreCase))
+          if (_path.Equals(NormalizePath(path), StringComparison.OrdinalIgnoreCase))
             rootMetadataPath = paths[i];
           else
             DeleteFile(client, bucket, paths[i]);
@@ -210,8 +221,7 @@ namespace Amazon.Services.S3
       Response response = client.Invoke(parameters, null);
       if (response.Status != HttpStatusCode.OK)
         throw new IOException("Unable to create file");
-      // The result is the body text encoded again as UTF-8.
-      return Encoding.GetBytes(response.Body);
+      return response.Contents;
     }
 
     public static void SetAccessControl(ServiceClient client,

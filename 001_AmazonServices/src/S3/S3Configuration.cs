@@ -88,11 +88,11 @@ namespace Amazon.Services.S3
     #endregion
     #region Protected Members
     /// <summary>
-    /// The base URL always comes from Default, not from this instance. "path" is used only when
-    /// "bucket" is present, and query values are appended exactly as given.
+    /// "path" is used only when "bucket" is present. Query values are appended escaped, so an
+    /// ampersand or a plus sign in a prefix or marker stays part of it.
     /// </summary>
     private string GenerateUrl(IDictionary<string, string> parameters) {
-      string url = Default.ServiceUrl;
+      string url = ServiceUrl;
       if (parameters.ContainsKey("bucket") && parameters.ContainsKey("path"))
         url = String.Format("{0}/{1}/{2}", url, parameters["bucket"], parameters["path"]);
       else if (parameters.ContainsKey("bucket"))
@@ -101,11 +101,11 @@ namespace Amazon.Services.S3
       if (parameters.ContainsKey("max-keys"))
         args += "max-keys=" + parameters["max-keys"];
       if (parameters.ContainsKey("marker"))
-        args += (args.Length > 0 ? "&" : string.Empty) + "marker=" + parameters["marker"];
+        args += (args.Length > 0 ? "&" : string.Empty) + "marker=" + Uri.EscapeDataString(parameters["marker"]);
       if (parameters.ContainsKey("prefix"))
-        args += (args.Length > 0 ? "&" : string.Empty) + "prefix=" + parameters["prefix"];
+        args += (args.Length > 0 ? "&" : string.Empty) + "prefix=" + Uri.EscapeDataString(parameters["prefix"]);
       if (parameters.ContainsKey("delimiter"))
-        args += (args.Length > 0 ? "&" : string.Empty) + "delimiter=" + parameters["delimiter"];
+        args += (args.Length > 0 ? "&" : string.Empty) + "delimiter=" + Uri.EscapeDataString(parameters["delimiter"]);
       if (!String.IsNullOrEmpty(args))
         return String.Format("{0}?{1}", url, args);
       return url;
@@ -140,14 +140,17 @@ namespace Amazon.Services.S3
     /// only under those exact lowercase keys.
     /// </summary>
     private string CalculateSignature(string method, IDictionary<string, string> parameters) {
-      // Ordinal sorting fixes the order of the x-amz- lines; the server rebuilds the same string,
-      // so the order must not depend on culture.
+      // Ordinal sorting of the lowercase names fixes the order of the x-amz- lines; the server
+      // rebuilds the same string, so the order must not depend on culture or case.
       IDictionary<string, string> keys = new SortedDictionary<string, string>(parameters, StringComparer.Ordinal);
-      string headers = string.Empty;
+      IDictionary<string, string> amzHeaders = new SortedDictionary<string, string>(StringComparer.Ordinal);
       foreach (var key in keys.Keys) {
         if (key.StartsWith("x-amz-", StringComparison.OrdinalIgnoreCase))
-          headers += string.Format("{0}:{1}\n", key.ToLower().Trim(), keys[key].Trim());
+          amzHeaders[key.ToLower().Trim()] = keys[key].Trim();
       }
+      string headers = string.Empty;
+      foreach (var header in amzHeaders)
+        headers += string.Format("{0}:{1}\n", header.Key, header.Value);
       string resource = "/";
       if (parameters.ContainsKey("bucket") && parameters.ContainsKey("path"))
         resource = string.Format("/{0}/{1}", parameters["bucket"], parameters["path"]);
@@ -186,7 +189,7 @@ namespace Amazon.Services.S3
 
       HttpWebRequest request = WebRequest.Create(GenerateUrl(parameters)) as HttpWebRequest;
       DateMethodHack.Invoke(request.Headers, new string[]{"Date", parameters["date"]});
-      request.UserAgent = Default.UserAgent;
+      request.UserAgent = UserAgent;
       request.Headers.Add("Authorization", signature);
       request.Method = parameters.ContainsKey("method") ? 
         parameters["method"] : "GET";
@@ -197,8 +200,10 @@ namespace Amazon.Services.S3
         if (key.StartsWith("x-amz-", StringComparison.OrdinalIgnoreCase))
           request.Headers.Add(key.ToLower().Trim(), parameters[key].Trim());
       }
-      if (!String.IsNullOrEmpty(Default.ProxyHost))
-        request.Proxy = new WebProxy(Default.ProxyHost, Default.ProxyPort);
+      if (parameters.ContainsKey("content-md5"))
+        request.Headers.Add("Content-MD5", parameters["content-md5"]);
+      if (!String.IsNullOrEmpty(ProxyHost))
+        request.Proxy = new WebProxy(ProxyHost, ProxyPort);
       // When a body is given, "content-type" must be in parameters. The body is written here, so
       // callers only read the response.
       if (contents != null) {
