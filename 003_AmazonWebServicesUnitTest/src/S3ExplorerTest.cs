@@ -88,6 +88,40 @@ namespace Amazon.WebServices.UnitTest
         }
 
         /// <summary>
+        /// A load that fails on a pool thread, here with the service out of reach, is reported
+        /// in a message, and the program goes on.
+        /// </summary>
+        [TestMethod]
+        public void FailedLoadIsReported()
+        {
+            WaitForNode(this.tree.Nodes, null);
+            string url = S3Configuration.Default.ServiceUrl;
+            S3Configuration.Default.ServiceUrl = "http://127.0.0.1:1";
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += new EventHandler(this.AnswerDialog);
+            timer.Start();
+            frmMain other = new frmMain();
+            try
+            {
+                other.Show();
+                DateTime deadline = DateTime.Now.AddSeconds(10);
+                while (timer.Enabled && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Assert.IsFalse(timer.Enabled);
+            }
+            finally
+            {
+                S3Configuration.Default.ServiceUrl = url;
+                timer.Dispose();
+                other.Close();
+            }
+        }
+
+        /// <summary>
         /// Pumps the form's messages until a node with this text is among the nodes, for up to ten
         /// seconds; a null text just waits for loading to settle.
         /// </summary>
@@ -132,7 +166,7 @@ namespace Amazon.WebServices.UnitTest
                 for (int j = 0; j < dialog.Controls.Count; j++)
                 {
                     Button button = dialog.Controls[j] as Button;
-                    if (button != null && (button.DialogResult == DialogResult.OK || button.Text == "Yes"))
+                    if (button != null && (button.Text == "OK" || button.Text == "Yes"))
                     {
                         ((Timer)sender).Stop();
                         button.PerformClick();

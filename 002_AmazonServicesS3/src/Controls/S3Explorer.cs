@@ -47,6 +47,8 @@ namespace Amazon.Services.S3.Controls
 
         private delegate void ClearChildNodesHandler(System.Windows.Forms.TreeNode node);
 
+        private delegate DialogResult ShowMessageHandler(string text);
+
         /// <summary>
         /// A null node stands for the top level of the tree.
         /// </summary>
@@ -71,11 +73,21 @@ namespace Amazon.Services.S3.Controls
 
         /// <summary>
         /// This is the WaitCallback entry point for the thread pool. A state that is not a TreeNode
-        /// becomes null, which starts a reload from the account root.
+        /// becomes null, which starts a reload from the account root. A failed load is shown in a
+        /// message on the UI thread, or dropped once the control is gone, since an exception left
+        /// on a pool thread would end the program.
         /// </summary>
         private void UpdateNode(object value)
         {
-            this.UpdateNode(value as System.Windows.Forms.TreeNode);
+            try
+            {
+                this.UpdateNode(value as System.Windows.Forms.TreeNode);
+            }
+            catch (Exception exc)
+            {
+                if (this.IsHandleCreated && !this.IsDisposed)
+                    base.BeginInvoke(new ShowMessageHandler(MessageBox.Show), exc.Message);
+            }
         }
 
         /// <summary>
