@@ -107,6 +107,7 @@ namespace Amazon.WebServices.UnitTest
             // File.Create was given the expected length.
             stream.Write(data, 0, data.Length);
             stream.Flush();
+            stream.Close();
 
             //Verified writes and reads.
             Assert.IsTrue(S3.File.Exists(this.Account, filepath));
