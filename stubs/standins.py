@@ -6,15 +6,18 @@ the S3 Explorer sample; moto does their work.
 - EC2: a plain stand-in on its own port (second argument, default 5011), moto's EC2 backend
   alone. Its instances run on this machine: their public DNS name is this machine's host name,
   and it starts with one running instance, this machine.
+
+Both answer each call after 5 ms, as a service across a network would.
 """
 import os
 import socket
 import sys
+import time
 
 from moto.ec2.models.instances import Instance
 from moto.moto_server.threaded_moto_server import ThreadedMotoServer
 from moto.moto_server.werkzeug_app import DomainDispatcherApplication, create_backend_app
-from werkzeug.serving import run_simple
+from werkzeug.serving import WSGIRequestHandler, run_simple
 
 Instance.public_dns_name = property(lambda instance: socket.gethostname())
 infer_service = DomainDispatcherApplication.infer_service_region_host
@@ -30,6 +33,17 @@ def infer_s3_first(dispatcher, environ, path):
 
 DomainDispatcherApplication.infer_service_region_host = infer_s3_first
 os.environ["MOTO_S3_DEFAULT_MAX_KEYS"] = "10"
+run_wsgi = WSGIRequestHandler.run_wsgi
+
+
+def run_wsgi_after_latency(handler):
+    """Answers after 5 ms. Mono's client, answered and closed at once, at times reports a
+    request that it has written as failed ("Error writing headers")."""
+    time.sleep(0.005)
+    run_wsgi(handler)
+
+
+WSGIRequestHandler.run_wsgi = run_wsgi_after_latency
 
 if __name__ == "__main__":
     s3_port = int(sys.argv[1]) if len(sys.argv) > 1 else 5010
