@@ -11,7 +11,6 @@ namespace Amazon.Services
   {
     private HttpStatusCode status;
     private byte[] contents;
-    private string body;
 
     public HttpStatusCode Status {
       get { return status; }
@@ -21,15 +20,19 @@ namespace Amazon.Services
       get { return contents; }
     }
 
+    /// <summary>
+    /// The body read as text when asked, so a file's bytes are not decoded for nothing.
+    /// </summary>
     public string Body {
-      get { return body; }
+      get {
+        using (StreamReader reader = new StreamReader(new MemoryStream(contents)))
+          return reader.ReadToEnd();
+      }
     }
 
     public Response(HttpStatusCode status, byte[] contents) {
       this.status = status;
       this.contents = contents;
-      using (StreamReader reader = new StreamReader(new MemoryStream(contents)))
-        this.body = reader.ReadToEnd();
     }
   }
 }

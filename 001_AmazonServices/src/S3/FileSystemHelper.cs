@@ -67,14 +67,14 @@ namespace Amazon.Services.S3
         parameters.Add("prefix", NormalizePath(path) + "/");
       // The service lists a page of keys at a time, and IsTruncated, ahead of the keys, tells
       // whether more follow; the next page starts after the last key read.
+      XmlReaderSettings settings = new XmlReaderSettings();
+      settings.IgnoreComments = true;
+      settings.IgnoreWhitespace = true;
       bool truncated;
       do {
         Response response = client.Invoke(parameters, null);
         if (response.Status != HttpStatusCode.OK)
           throw new IOException("Unable to delete directory");
-        XmlReaderSettings settings = new XmlReaderSettings();
-        settings.IgnoreComments = true;
-        settings.IgnoreWhitespace = true;
         using (XmlReader reader = XmlReader.Create(new StringReader(response.Body), settings)) {
           reader.ReadToFollowing("IsTruncated");
           truncated = reader.ReadElementString("IsTruncated") == "true";
