@@ -88,8 +88,8 @@ namespace Amazon.Services.S3
     }
 
     /// <summary>
-    /// "isFile" is true for directory marker keys; those are kept when includeDirs is set, and
-    /// other keys when includeFiles is set.
+    /// Directory marker keys are kept when includeDirs is set, and other keys when includeFiles is
+    /// set.
     /// </summary>
     internal static string[] GetObjectPaths(ServiceClient client, string bucket,
       string path, bool includeFiles, bool includeDirs, bool recursive) {
@@ -99,12 +99,12 @@ namespace Amazon.Services.S3
       // (current 2), "a/f" and "a/sub/_dirMetadata" are kept, but "a/sub/g" is not.
       int current = path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length + 1;
       for(int i = 0; i < paths.Length; i++) {
-        bool isFile = IsDirectory(paths[i]);
+        bool isDirectory = IsDirectory(paths[i]);
         int level = paths[i].Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
-        if(!recursive && ((isFile && level != current + 1) || (!isFile && level != current)))
+        if(!recursive && ((isDirectory && level != current + 1) || (!isDirectory && level != current)))
           continue;
-        if(isFile && includeDirs) newPaths.Add(paths[i]);
-        else if(!isFile && includeFiles) newPaths.Add(paths[i]);
+        if(isDirectory && includeDirs) newPaths.Add(paths[i]);
+        else if(!isDirectory && includeFiles) newPaths.Add(paths[i]);
       }
       return newPaths.ToArray();
     }
