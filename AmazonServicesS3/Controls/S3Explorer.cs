@@ -263,7 +263,7 @@ namespace Amazon.Services.S3.Controls
             string drivename;
             if (UserInputBox.Show("Drive name:", "Add a new drive", out drivename) == DialogResult.OK)
             {
-                DriveInfo drive = DriveInfo.Create(this.SelectedNode.Tag as AmazonAccount, drivename);
+                DriveInfo.Create(this.SelectedNode.Tag as AmazonAccount, drivename);
                 // Clearing the children first keeps the reload from adding duplicates of the
                 // existing nodes. This level reloads on the UI thread, and deeper levels go to
                 // queued work items.
@@ -346,8 +346,8 @@ namespace Amazon.Services.S3.Controls
             string directoryname;
             if (UserInputBox.Show("Directory Name:", "Add Directory", out directoryname) == DialogResult.OK)
             {
-                DirectoryInfo drive = this.SelectedNode.Tag as DirectoryInfo;
-                drive.CreateSubdirectory(directoryname);
+                DirectoryInfo dir = this.SelectedNode.Tag as DirectoryInfo;
+                dir.CreateSubdirectory(directoryname);
                 this.SelectedNode.Nodes.Clear();
                 this.UpdateNode(this.SelectedNode);
             }
